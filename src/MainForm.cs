@@ -1,4 +1,7 @@
+using System;
 using System.ComponentModel;
+using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace CommSetup
@@ -13,16 +16,80 @@ namespace CommSetup
         private HexTextBox hexTextBoxCommand;
         private Button buttonScanAll;
 
+        // 扫描所用的连接; StopScanAll 关闭后置为 null, 扫描线程据此停止
+        private volatile TcpClient client;
+        // 等待应答的时间(毫秒)
+        private const int ReplyTimeout = 50;
+
         public MainForm()
         {
             InitializeComponent();
         }
 
+        private void buttonScanAll_Click(object sender, EventArgs e)
+        {
+            TcpClient tcp = new TcpClient();
+            try
+            {
+                tcp.Connect(textBoxHost.Text, intTextBoxPort.TextValue);
+            }
+            catch (Exception ex)
+            {
+                tcp.Close();
+                MessageBox.Show(this, ex.Message, this.Text);
+                return;
+            }
+            client = tcp;
+            byte command = (byte)hexTextBoxCommand.TextValue;
+            using (ScanAddressForm form = new ScanAddressForm(this))
+            {
+                Thread thread = new Thread(() => ScanAll(tcp, form, command));
+                thread.IsBackground = true;
+                form.Shown += delegate { thread.Start(); };
+                form.ShowDialog(this);
+            }
+        }
+
         /// <summary>
-        /// 停止全部地址扫描
+        /// 探测帧: 向每个地址发送两个字节 {地址, 查询命令}; 在 ReplyTimeout 内收到第一个字节
+        /// 为该地址的应答, 则该地址有设备(状态 1, 绿色), 否则无设备(状态 2, 灰色)。
+        /// </summary>
+        private void ScanAll(TcpClient tcp, ScanAddressForm form, byte command)
+        {
+            try
+            {
+                NetworkStream stream = tcp.GetStream();
+                byte[] reply = new byte[2];
+                for (int addr = 0; addr < 256 && client == tcp; addr++)
+                {
+                    // 丢弃尚未读取的字节
+                    while (tcp.Available > 0)
+                    {
+                        stream.Read(reply, 0, reply.Length);
+                    }
+                    stream.Write(new byte[] { (byte)addr, command }, 0, 2);
+                    bool answered = tcp.Client.Poll(ReplyTimeout * 1000, SelectMode.SelectRead)
+                        && stream.Read(reply, 0, reply.Length) > 0 && reply[0] == addr;
+                    form.SetState((byte)addr, answered ? (byte)1 : (byte)2);
+                }
+            }
+            catch (Exception)
+            {
+                // 连接已关闭或对话框已关闭: 扫描结束
+            }
+        }
+
+        /// <summary>
+        /// 停止全部地址扫描并关闭连接; 不等待扫描线程, 它可能正在 SetState 中等待界面线程
         /// </summary>
         public void StopScanAll()
         {
+            TcpClient tcp = client;
+            client = null;
+            if (tcp != null)
+            {
+                tcp.Close();
+            }
         }
 
         #region Component Designer generated code
@@ -110,6 +177,7 @@ namespace CommSetup
             this.buttonScanAll.Size = new System.Drawing.Size(150, 25);
             this.buttonScanAll.TabIndex = 3;
             this.buttonScanAll.Text = "扫描全部地址";
+            this.buttonScanAll.Click += new System.EventHandler(this.buttonScanAll_Click);
             // 
             // MainForm
             // 
