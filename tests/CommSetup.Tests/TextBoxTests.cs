@@ -13,40 +13,51 @@ namespace CommSetup.Tests
         const int WM_PASTE = 0x0302;
 
         // 测试用子类: 把消息直接送进 WndProc, 并数出到达 DefWndProc 的 WM_PASTE
-        class HexBox : HexTextBox
+        interface IBox : IDisposable
         {
-            public int Pastes;
+            int Pastes { get; }
+            string Text { get; }
+            void Send(int msg, char c);
+        }
+
+        class HexBox : HexTextBox, IBox
+        {
+            public int Pastes { get; private set; }
             public void Send(int msg, char c) { Message m = Message.Create(Handle, msg, (IntPtr)c, IntPtr.Zero); WndProc(ref m); }
             protected override void DefWndProc(ref Message m) { if (m.Msg == WM_PASTE) Pastes++; base.DefWndProc(ref m); }
         }
 
-        class IntBox : IntTextBox
+        class IntBox : IntTextBox, IBox
         {
-            public int Pastes;
+            public int Pastes { get; private set; }
             public void Send(int msg, char c) { Message m = Message.Create(Handle, msg, (IntPtr)c, IntPtr.Zero); WndProc(ref m); }
             protected override void DefWndProc(ref Message m) { if (m.Msg == WM_PASTE) Pastes++; base.DefWndProc(ref m); }
         }
 
-        [Fact]
-        public void HexTextBoxKeepsOnlyHexDigitsAndBackspace()
+        [Theory]
+        [InlineData(typeof(HexBox), "0123456789gAbCdEfZ-aBcDeF\b", "0123456789AbCdEfaBcDe")]
+        [InlineData(typeof(IntBox), "-12a.Z 34\b", "-123")]
+        public void TypingKeepsOnlyAllowedCharactersAndBackspace(Type type, string typed, string kept)
         {
-            using (HexBox box = new HexBox())
+            using (IBox box = (IBox)Activator.CreateInstance(type))
             {
-                foreach (char c in "0123456789gAbCdEfZ-aBcDeF\b")
+                foreach (char c in typed)
                     box.Send(WM_CHAR, c);
-                Assert.Equal("0123456789AbCdEfaBcDe", box.Text);
+                Assert.Equal(kept, box.Text);
             }
         }
 
-        [Fact]
-        public void HexTextBoxPassesOnlyHexPastes()
+        [Theory]
+        [InlineData(typeof(HexBox), "09afAF", "12G")]
+        [InlineData(typeof(IntBox), "-4001", "40a1")]
+        public void PasteIsHandedOnOnlyForAllowedText(Type type, string allowed, string other)
         {
-            using (HexBox box = new HexBox())
+            using (IBox box = (IBox)Activator.CreateInstance(type))
             {
-                Clipboard.SetText("09afAF");
+                Clipboard.SetText(allowed);
                 box.Send(WM_PASTE, '\0');
                 Assert.Equal(1, box.Pastes);
-                Clipboard.SetText("12G");
+                Clipboard.SetText(other);
                 box.Send(WM_PASTE, '\0');
                 Assert.Equal(1, box.Pastes);
             }
@@ -62,31 +73,6 @@ namespace CommSetup.Tests
                 Assert.Equal(31u, box.TextValue);
                 box.TextValue = 255;
                 Assert.Equal("FF", box.Text);
-            }
-        }
-
-        [Fact]
-        public void IntTextBoxKeepsOnlyDigitsMinusAndBackspace()
-        {
-            using (IntBox box = new IntBox())
-            {
-                foreach (char c in "-12a.Z 34\b")
-                    box.Send(WM_CHAR, c);
-                Assert.Equal("-123", box.Text);
-            }
-        }
-
-        [Fact]
-        public void IntTextBoxPassesOnlyIntegerPastes()
-        {
-            using (IntBox box = new IntBox())
-            {
-                Clipboard.SetText("-4001");
-                box.Send(WM_PASTE, '\0');
-                Assert.Equal(1, box.Pastes);
-                Clipboard.SetText("40a1");
-                box.Send(WM_PASTE, '\0');
-                Assert.Equal(1, box.Pastes);
             }
         }
 
