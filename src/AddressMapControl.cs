@@ -84,6 +84,13 @@ System.Drawing.Color.Yellow);
                     }
                 }  
             }           
+            //释放绘图资源
+            pen.Dispose();
+            font.Dispose();
+            brush0.Dispose();
+            brush1.Dispose();
+            brush_2.Dispose();
+            brush_font.Dispose();
         }
 
         private byte[] State = new byte[256];
