@@ -23,12 +23,12 @@ namespace CommSetup
             System.Drawing.Graphics g = e.Graphics;
             System.Drawing.Pen pen = new System.Drawing.Pen(
             System.Drawing.Color.Black);
-            System.Drawing.RectangleF vfere = this.ClientRectangle;
+            System.Drawing.Rectangle bounds = this.ClientRectangle;
             // At the default 183 by 119 size, the width gives 177 / 16 = 11 pixels per cell. The
             // height gives 113 / 16 = 7.
-            int draw_width = (int)(vfere.Width- offset*2);//绘制宽度
+            int draw_width = bounds.Width- offset*2;//绘制宽度
             int cell_width = draw_width / 16;
-            int draw_height = (int)(vfere.Height- offset*2);//绘制高度
+            int draw_height = bounds.Height- offset*2;//绘制高度
             int cell_height = draw_height / 16;
 
             // Sixteen cells need seventeen border lines. The same counter draws both the
