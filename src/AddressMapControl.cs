@@ -39,11 +39,11 @@ namespace CommSetup
                 g.DrawLine(pen, new System.Drawing.Point(offset + row * cell_width, offset), new System.Drawing.Point(offset + row * cell_width,  offset + 16 * cell_height));
             }
             System.Drawing.Font font= new System.Drawing.Font("system", 9);
-            System.Drawing.Brush brush0 = new System.Drawing.SolidBrush(
+            System.Drawing.Brush brush_green = new System.Drawing.SolidBrush(
 System.Drawing.Color.Green);
-            System.Drawing.Brush brush1 = new System.Drawing.SolidBrush(
+            System.Drawing.Brush brush_gray = new System.Drawing.SolidBrush(
 System.Drawing.Color.Gray);
-            System.Drawing.Brush brush_2 = new System.Drawing.SolidBrush(
+            System.Drawing.Brush brush_dark_blue = new System.Drawing.SolidBrush(
 System.Drawing.Color.DarkBlue);
             System.Drawing.Brush brush_font = new System.Drawing.SolidBrush(
 System.Drawing.Color.Yellow);
@@ -65,20 +65,20 @@ System.Drawing.Color.Yellow);
                     // State 0 is dark blue, 1 is green, and any other value is gray.
                     if (State[row * 16 + index]==0)
                     {
-                        g.FillRectangle(brush_2, Rect[row * 16 + index]);
+                        g.FillRectangle(brush_dark_blue, Rect[row * 16 + index]);
                         // The address is written as a decimal number in yellow.
                         g.DrawString(""+(row * 16 + index), font, brush_font,
                             offset+index * cell_width + 1, offset + row * cell_height + 1);
                     }
                     else if (State[row*16+index] == 1)
                     {
-                        g.FillRectangle(brush0, Rect[row * 16+index]);
+                        g.FillRectangle(brush_green, Rect[row * 16+index]);
                         g.DrawString("" + (row * 16 + index), font, brush_font,
                             offset + index * cell_width + 1, offset + row * cell_height + 1);
                     }
                     else
                     {
-                        g.FillRectangle(brush1, Rect[row * 16 + index]);
+                        g.FillRectangle(brush_gray, Rect[row * 16 + index]);
                         g.DrawString("" + (row * 16 + index), font, brush_font,
                             offset + index * cell_width + 1, offset + row * cell_height + 1);
                     }
@@ -87,9 +87,9 @@ System.Drawing.Color.Yellow);
             //释放绘图资源
             pen.Dispose();
             font.Dispose();
-            brush0.Dispose();
-            brush1.Dispose();
-            brush_2.Dispose();
+            brush_green.Dispose();
+            brush_gray.Dispose();
+            brush_dark_blue.Dispose();
             brush_font.Dispose();
         }
 
