@@ -33,10 +33,10 @@ namespace CommSetup
 
             // Sixteen cells need seventeen border lines. The same counter draws both the
             // horizontal and the vertical lines.
-            for (int row = 0; row < 17; row++)
+            for (int line = 0; line < 17; line++)
             {
-                g.DrawLine(pen, new System.Drawing.Point(offset , offset+ row * cell_height), new System.Drawing.Point(offset + 16 * cell_width, offset+ row * cell_height));
-                g.DrawLine(pen, new System.Drawing.Point(offset + row * cell_width, offset), new System.Drawing.Point(offset + row * cell_width,  offset + 16 * cell_height));
+                g.DrawLine(pen, new System.Drawing.Point(offset , offset+ line * cell_height), new System.Drawing.Point(offset + 16 * cell_width, offset+ line * cell_height));
+                g.DrawLine(pen, new System.Drawing.Point(offset + line * cell_width, offset), new System.Drawing.Point(offset + line * cell_width,  offset + 16 * cell_height));
             }
             System.Drawing.Font font= new System.Drawing.Font("system", 9);
             System.Drawing.Brush brush_green = new System.Drawing.SolidBrush(
@@ -47,7 +47,7 @@ System.Drawing.Color.Gray);
 System.Drawing.Color.DarkBlue);
             System.Drawing.Brush brush_font = new System.Drawing.SolidBrush(
 System.Drawing.Color.Yellow);
-            //絵制映射方块
+            //绘制映射方块
             for (int row = 0; row < 16; row++)
             {
                 for (int index = 0; index < 16; index++)
